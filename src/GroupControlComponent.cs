@@ -257,4 +257,23 @@ namespace WizardComponent
       return base.Write(writer);
     }
   }
+
+  /// <summary>
+  /// The plug-in's colours, plus the pin: a pinned component is deselected on every draw, so it
+  /// cannot be dragged, and shows the padlock at its top-left corner.
+  /// </summary>
+  public class AttributesCustomGorCompHere : AttributesCustomGorComp
+  {
+    public AttributesCustomGorCompHere(GH_Component owner) : base(owner) { }
+
+    protected override void Render(GH_Canvas canvas, Graphics graphics, GH_CanvasChannel channel)
+    {
+      var cmp = Owner as GroupControlComponent;
+      if (cmp.lockunlock)
+        Selected = false;
+      base.Render(canvas, graphics, channel);
+      if (channel == GH_CanvasChannel.Objects && cmp.lockunlock)
+        graphics.DrawImage(Properties.Resources.padlock, new Rectangle((int)Bounds.Left, (int)Bounds.Top - 16, 14, 14));
+    }
+  }
 }
