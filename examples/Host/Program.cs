@@ -71,12 +71,17 @@ static class Program
             Console.WriteLine($"{component.NickName}: message \"{component.Message}\"{(component.Hidden ? ", hidden" : "")}");
             foreach (var output in component.Params.Output)
                 foreach (var path in output.VolatileData.Paths)
-                    Console.WriteLine($"  {output.Name} {path}: {string.Join(" | ", output.VolatileData.Branch(path))}");
+                    Console.WriteLine($"  {output.Name} {path}: {string.Join(" | ", output.VolatileData.Branch(path).Select(Describe))}");
         }
 
         using (var bitmap = editor.Canvas.PaintToBitmap())
             bitmap.Save("canvas.png");
         Console.WriteLine("canvas.png written");
+    }
+
+    static string Describe(Grasshopper.Kernel.Types.IGH_Goo goo)
+    {
+        return goo.ScriptVariable() is Image image ? $"Bitmap {image.Width}x{image.Height}" : goo.ToString();
     }
 
     /// <summary>Opens the component's menu and clicks the item with that text.</summary>
