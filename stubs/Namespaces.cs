@@ -1,5 +1,4 @@
-// Stand-in for the host's namespaces that src/ imports but whose types it never uses. A namespace
-// of a referenced assembly is only seen when it holds a type, so each holds an internal marker.
+// Stand-in for the host's namespaces that src/ imports without using their types (each holds a marker, or it would not be seen).
 namespace Grasshopper.Getters { internal class Marker { } }
 namespace Grasshopper.Documentation { internal class Marker { } }
 namespace Grasshopper.GUI.Gradient { internal class Marker { } }
