@@ -1,4 +1,5 @@
 // Stand-in for Grasshopper's object attributes: GH_Attributes and GH_ComponentAttributes (layout, grips, render).
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Grasshopper.GUI;
@@ -69,7 +70,7 @@ namespace Grasshopper.Kernel.Attributes
             LayoutParams(owner.Params.Output.Cast<IGH_DocumentObject>().ToList(), box, box.Right);
         }
 
-        private static void LayoutParams(System.Collections.Generic.List<IGH_DocumentObject> parameters, RectangleF box, float left)
+        private static void LayoutParams(List<IGH_DocumentObject> parameters, RectangleF box, float left)
         {
             float height = parameters.Count == 0 ? 0 : box.Height / parameters.Count;
             for (int i = 0; i < parameters.Count; i++)
