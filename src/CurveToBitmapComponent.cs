@@ -68,6 +68,9 @@ namespace WizardComponent
             if (scale < 1) scale = 1;
             Pen pen = new Pen(InnerC, (float)thickness);
             GH_MarkupCollection markupCollection = new GH_MarkupCollection();
+            // The rectangle's top-left corner is moved to the origin first, so the curves inside
+            // it land inside the image.
+            Transform move = Transform.Translation(Point3d.Origin - rect.Corner(3));
             // Mirroring across the world ZX plane flips Y, because bitmap Y grows downward while
             // model Y grows upward.
             Transform mirror = Transform.Mirror(Plane.WorldZX);
@@ -83,6 +86,7 @@ namespace WizardComponent
                     {
                         // The mirror must come before scaling so both act about the origin. The
                         // curves in the list are transformed in place.
+                        curve.Transform(move);
                         curve.Transform(mirror);
                         curve.Transform(trans);
                         // The polyline tolerance of 0.01 applies after scaling, so it is in pixel
@@ -93,7 +97,8 @@ namespace WizardComponent
                     GraphicsPath path = markupCollection.ToGraphicsPath();
 
                     // Width and height are truncated to whole pixels. A zero size makes the Bitmap
-                    // constructor throw, which the catch below turns into an empty output.
+                    // constructor throw, which the catch below turns into an empty output and a
+                    // warning.
                     Bitmap img = new Bitmap((int)rect.Width, (int)rect.Height);
                     using (Graphics g = Graphics.FromImage(img))
                     {
@@ -101,6 +106,7 @@ namespace WizardComponent
                         g.CompositingQuality = CompositingQuality.HighQuality;
                         g.DrawPath(pen, path);
                     }
+                    path.Dispose();
                     if (img != null)
                     {
                         Message = img.Width.ToString() + "x" + img.Height.ToString();
@@ -109,9 +115,12 @@ namespace WizardComponent
                     else Message = "";
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Message = "";
+                AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, e.Message);
             }
+            pen.Dispose();
         }
 
         /// <summary>

@@ -51,8 +51,8 @@ static class Program
 
         cluster.Params.Input[0].SetPersistentData(new Point3d(0, 0, 0), new Point3d(1, 0, 0), new Point3d(0, 1, 0), new Point3d(10, 10, 0), new Point3d(11, 10, 0), new Point3d(10, 11, 0));
         cluster.Params.Input[1].SetPersistentData(2);
-        curves.Params.Input[0].SetPersistentData(new LineCurve(new Point3d(20, -20, 0), new Point3d(180, -80, 0)),
-            new PolylineCurve(new[] { new Point3d(40, -60, 0), new Point3d(100, -10, 0), new Point3d(160, -60, 0), new Point3d(40, -60, 0) }));
+        curves.Params.Input[0].SetPersistentData(new LineCurve(new Point3d(20, 80, 0), new Point3d(180, 20, 0)),
+            new PolylineCurve(new[] { new Point3d(40, 40, 0), new Point3d(100, 90, 0), new Point3d(160, 40, 0), new Point3d(40, 40, 0) }));
         curves.Params.Input[1].SetPersistentData(new Rectangle3d(Plane.WorldXY, 200, 100));
         curves.Params.Input[2].SetPersistentData(Color.Red);
         curves.Params.Input[4].SetPersistentData(2.5);

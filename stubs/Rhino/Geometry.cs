@@ -103,6 +103,11 @@ namespace Rhino.Geometry
             return new Transform(m);
         }
 
+        public static Transform Translation(Vector3d motion)
+        {
+            return new Transform(new double[,] { { 1, 0, 0, motion.X }, { 0, 1, 0, motion.Y }, { 0, 0, 1, motion.Z } });
+        }
+
         public static Point3d operator *(Transform t, Point3d p)
         {
             double Row(int i) => t.m[i, 0] * p.X + t.m[i, 1] * p.Y + t.m[i, 2] * p.Z + t.m[i, 3];
@@ -123,6 +128,12 @@ namespace Rhino.Geometry
         public Plane Plane { get; private set; }
         public double Width { get; private set; }
         public double Height { get; private set; }
+
+        /// <summary>0 at the origin, 1 along X, 2 opposite the origin, 3 along Y.</summary>
+        public Point3d Corner(int index)
+        {
+            return Plane.Origin + Plane.XAxis * (index == 1 || index == 2 ? Width : 0) + Plane.YAxis * (index >= 2 ? Height : 0);
+        }
 
         public bool Transform(Transform xform)
         {

@@ -14,7 +14,7 @@ public class PreviewImageTests
     static PreviewImage Wired(TestHost host)
     {
         var curves = host.Place<CurveToBitmapComponent>(20, 40);
-        curves.Params.Input[0].SetPersistentData(new LineCurve(new Point3d(0, -10, 0), new Point3d(300, -200, 0)));
+        curves.Params.Input[0].SetPersistentData(new LineCurve(new Point3d(0, 230, 0), new Point3d(300, 40, 0)));
         curves.Params.Input[1].SetPersistentData(new Rectangle3d(Plane.WorldXY, 400, 240));
         curves.Params.Input[4].SetPersistentData(2.5);
         var preview = host.Place<PreviewImage>(300, 60);
