@@ -65,7 +65,7 @@ namespace WizardComponent
             _hide = !hide;
             _disable = !disable;
             _names = names;
-            GH_Document doc = Instances.ActiveCanvas.Document;
+            GH_Document doc = OnPingDocument();
             // Enabled and preview flags are not changed while the document is solving. The change
             // runs in a callback scheduled 5 ms after this solution ends.
             doc.ScheduleSolution(5, Callback);
@@ -83,7 +83,7 @@ namespace WizardComponent
         /// </summary>
         private void DisableHideGrpsNames(List<string> names, bool disable, bool hide)
         {
-            GH_Document doc = Instances.ActiveCanvas.Document;
+            GH_Document doc = OnPingDocument();
             // Without this, anything the user already had selected would also be hidden or
             // disabled.
             UnselectAll(doc.Objects);
@@ -164,10 +164,10 @@ namespace WizardComponent
             GH_PaletteStyle temp_pallete_GH_palette_warning_standard = null;
             GH_PaletteStyle temp_pallete_GH_palette_warning_selected = null;
 
-            // Swapping happens only for the Wires channel or the enum's zero value. The same
-            // condition guards the restore below, so the swap and the restore always run as a
-            // pair.
-            if (channel == GH_CanvasChannel.Wires || channel == default(GH_CanvasChannel))
+            // Swapping happens only for the Objects channel, which draws the component body. The
+            // same condition guards the restore below, so the swap and the restore always run as
+            // a pair.
+            if (channel == GH_CanvasChannel.Objects)
             {
                 temp_pallete_normal_standard = GH_Skin.palette_normal_standard;
                 temp_pallete_normal_selected = GH_Skin.palette_normal_selected;
@@ -191,7 +191,7 @@ namespace WizardComponent
                 GH_Skin.palette_warning_selected = new GH_PaletteStyle(Color.FromArgb(200, 150, 255, 150), Color.FromArgb(240, 80, 100, 100), Color.FromArgb(210, 50, 50, 50));
             }
             base.Render(canvas, graphics, channel);
-            if (channel == GH_CanvasChannel.Wires || channel == default(GH_CanvasChannel))
+            if (channel == GH_CanvasChannel.Objects)
             {
                 GH_Skin.palette_normal_standard = temp_pallete_normal_standard;
                 GH_Skin.palette_normal_selected = temp_pallete_normal_selected;
@@ -203,6 +203,9 @@ namespace WizardComponent
                 GH_Skin.palette_error_selected = temp_pallete_GH_palette_error_selected;
                 GH_Skin.palette_warning_standard = temp_pallete_GH_palette_warning_standard;
                 GH_Skin.palette_warning_selected = temp_pallete_GH_palette_warning_selected;
+            }
+            if (channel == GH_CanvasChannel.Wires || channel == default(GH_CanvasChannel))
+            {
                 Pen pen = new Pen(Color.Gray, 2f);
                 // The dash and gap lengths are in units of pen width. With a 2 px pen, this gives
                 // 4 px dashes separated by 4 px gaps.
@@ -225,6 +228,8 @@ namespace WizardComponent
                         graphics.FillRectangles(hb, gp_boundaries.ToArray());
                     }
                 }
+                pen.Dispose();
+                hb.Dispose();
             }
         }
 

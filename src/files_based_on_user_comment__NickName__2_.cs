@@ -37,9 +37,9 @@ namespace WizardComponent
 
         private List<string> GrpNames()
         {
-            // This reads whichever canvas is active when the solution runs. The list is rebuilt
-            // only when this component expires, so new or renamed groups show up after a refresh.
-            GH_Document canvas = Instances.ActiveCanvas.Document;
+            // This reads the component's own document. The list is rebuilt only when this
+            // component expires, so new or renamed groups show up after a refresh.
+            GH_Document canvas = OnPingDocument();
             List<string> groups = new List<string>();
             // Groups are listed in canvas object order. Duplicate nicknames are all kept, and a
             // canvas with no groups gives an empty list.
@@ -121,9 +121,10 @@ namespace WizardComponent
             GH_PaletteStyle errorselected = null;
             GH_PaletteStyle warningstandard = null;
             GH_PaletteStyle warningselected = null;
-            // Only the Wires pass swaps the palettes, and the same condition gates the restore
-            // below, so a swap and its restore always happen in the same call.
-            if (channel == GH_CanvasChannel.Wires)
+            // Only the Objects pass, which draws the component body, swaps the palettes, and the
+            // same condition gates the restore below, so a swap and its restore always happen in
+            // the same call.
+            if (channel == GH_CanvasChannel.Objects)
             {
                 normalstandard = GH_Skin.palette_normal_standard; //-V101
                 normalselected = GH_Skin.palette_normal_selected; //-V101
@@ -152,7 +153,7 @@ namespace WizardComponent
             // place before this call and put back after it. If base.Render throws, the restore
             // below never runs and every later component keeps these colours.
             base.Render(canvas, graphics, channel);
-            if (channel == GH_CanvasChannel.Wires)
+            if (channel == GH_CanvasChannel.Objects)
             {
                 // Every field set above is written back here, so all ten must be saved first and
                 // none may be skipped. Otherwise the custom colours leak onto every other

@@ -53,6 +53,8 @@ namespace Grasshopper.Kernel
         public Bitmap Icon_24x24 => Icon;
         public GH_Attributes Attributes => m_attributes;
         public GH_Document Document { get; private set; }
+        /// <summary>The document this object was added to, or null.</summary>
+        public GH_Document OnPingDocument() => Document;
 
         public abstract void CreateAttributes();
 
