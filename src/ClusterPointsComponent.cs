@@ -86,9 +86,9 @@ namespace WizardComponent
             if (!DA.GetDataList(0, points)) return;
             if (!DA.GetData(1, ref numberOfClusters)) return;
             if (!DA.GetData(2, ref bandwidth)) return;
-            // More clusters than points cannot be formed, so the component returns and leaves the
-            // output empty instead of clustering.
-            if (numberOfClusters > points.Count)
+            // More clusters than points cannot be formed, so k-means returns and leaves the output
+            // empty instead of clustering. Mean shift does not use the count.
+            if (kmeansEnabled && numberOfClusters > points.Count)
                 return;
             // A bandwidth of zero would give the mean shift kernel no radius, so it is replaced
             // with 1. Negative values pass through unchanged.
@@ -242,6 +242,8 @@ namespace WizardComponent
             miniEnabled = reader.GetBoolean("MiniAlgorithm");
         if (reader.ItemExists("ShiftAlgorithm"))
             shiftEnabled = reader.GetBoolean("ShiftAlgorithm");
+        if (shiftEnabled)
+            Message = "Mean Shift";
 
         return base.Read(reader);
     }
