@@ -257,10 +257,11 @@ namespace WizardComponent
                     // only when Output Type is switched on.
                     if (param.VolatileData.DataCount > 0)
                     {
-                        if (param.VolatileData.PathCount == 1) p = new Pen(Color.Blue, 3.0f);
-                        else if (param.VolatileData.PathCount > 1) p = new Pen(Color.Red, 5.0f);
+                        if (param.VolatileData.PathCount == 1) { p.Color = Color.Blue; p.Width = 3.0f; }
+                        else if (param.VolatileData.PathCount > 1) p.Color = Color.Red;
                         if (component.outtype) { graphics.DrawLine(p, pointA, pointB); }
                     }
+                    p.Dispose();
                 }
             }
             // The base component is drawn after the markers and before the labels, so labels sit
@@ -334,11 +335,14 @@ namespace WizardComponent
                         if (component.enabled)
                         {
                             graphics.FillRectangle(bGround, rec);
-                            graphics.DrawRectangle(new Pen(colorB), rec);
+                            using (Pen edge = new Pen(colorB)) graphics.DrawRectangle(edge, rec);
                             graphics.DrawString(message, label_font, label_color, pivot);
                         }
                     }
                 }
+                fill.Dispose();
+                label_font.Dispose();
+                bGround.Dispose();
             }
         }
     }

@@ -108,6 +108,7 @@ namespace WizardComponent
       // Render always have a bitmap to measure and draw.
       if (!DA.GetData(0, ref getImage))
       {
+        preview?.Dispose();
         preview = WizardComponent.Properties.Resources.prev;
         inputImage = WizardComponent.Properties.Resources.prev;
         return;
@@ -141,8 +142,10 @@ namespace WizardComponent
           try
           {
             // A text input is treated as a file path. Any load failure, including a file that is
-            // not a bitmap, silently falls back to the placeholder.
-            inputImage = (System.Drawing.Bitmap)System.Drawing.Image.FromFile(val.Value);
+            // not a bitmap, silently falls back to the placeholder. The image is copied and the
+            // file released, so the user can still edit or replace it.
+            using (System.Drawing.Image file = System.Drawing.Image.FromFile(val.Value))
+              inputImage = new System.Drawing.Bitmap((System.Drawing.Bitmap)file);
           }
           catch
           {
@@ -159,6 +162,7 @@ namespace WizardComponent
 
       // The preview is rebuilt after every input change, so it tracks the current zoom and
       // original-size setting at solve time.
+      preview?.Dispose();
       preview = NewSize(inputImage);
 
 
@@ -394,6 +398,7 @@ namespace WizardComponent
         RectangleF imageBounds = Bounds;
         imageBounds.Inflate(-5, -5);
         GH_Capsule gH_Capsule = GH_Capsule.CreateCapsule(imageBounds, GH_Palette.Normal);
+        gH_Capsule.Dispose();
         //// BORDERS
         GH_PaletteStyle casePalette = new GH_PaletteStyle(Color.Transparent, Color.FromArgb(255, 80, 80, 80), Color.Transparent);
         RectangleF innerBounds = imageBounds;
@@ -436,6 +441,7 @@ namespace WizardComponent
         {
           graphics.DrawImage(Properties.Resources.padlock, jump);
         }
+        myFont.Dispose();
       }
     }
   }
