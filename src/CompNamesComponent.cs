@@ -288,7 +288,7 @@ namespace WizardComponent
                     new GH_PaletteStyle(Color.Transparent, Color.FromArgb(200, 50, 50, 50), Color.Transparent);
                 RectangleF CompBounds = new RectangleF(this.Bounds.Location, new SizeF(this.Bounds.Width + 4, this.Bounds.Height));
                 GH_Capsule fill = GH_Capsule.CreateCapsule(CompBounds, GH_Palette.Normal, 0, 0);
-                // Brush, font and tints are built once per render and shared by every label below.
+                // Brush, pen, font and tints are built once per render and shared by every label below.
                 Font label_font = new Font(System.Drawing.SystemFonts.SmallCaptionFont.FontFamily, 8);
                 Brush label_color = Brushes.White;
                 int r = component.chosencolor.R;
@@ -297,6 +297,7 @@ namespace WizardComponent
                 Color colorA = Color.FromArgb(80, r, g, b);
                 Color colorB = Color.FromArgb(210, r, g, b);
                 Brush bGround = new SolidBrush(colorA);
+                Pen edge = new Pen(colorB);
 
                 for (int i = 0; i < doc.Objects.Count; i++)
                 {
@@ -335,7 +336,7 @@ namespace WizardComponent
                         if (component.enabled)
                         {
                             graphics.FillRectangle(bGround, rec);
-                            using (Pen edge = new Pen(colorB)) graphics.DrawRectangle(edge, rec);
+                            graphics.DrawRectangle(edge, rec);
                             graphics.DrawString(message, label_font, label_color, pivot);
                         }
                     }
@@ -343,6 +344,7 @@ namespace WizardComponent
                 fill.Dispose();
                 label_font.Dispose();
                 bGround.Dispose();
+                edge.Dispose();
             }
         }
     }
